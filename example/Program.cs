@@ -24,6 +24,9 @@ namespace CyreLor.Example
         public readonly BattleInfo battleInfo;
         public readonly Button toBattle = Scene.Place<Button>("ToBattle");
         public readonly ButtonToBattle buttonToBattle;
+        public readonly ReferencesContainerCards references;
+        public readonly DataContainer data;
+        public readonly DailyBonusController dailyBonus;
 
         public Game()
         {
@@ -31,6 +34,25 @@ namespace CyreLor.Example
             battleInfo = Scene.Place<BattleInfo>("BattleInfo", "timer", timer, "teamScores", new[] { Score(1, team1), Score(2, team2) });
             buttonToBattle = Scene.Place<ButtonToBattle>("ButtonToBattle", "button", toBattle);
             toBattle.onClick.AddListener(buttonToBattle.ToBattle);
+
+            var cards = new ReferenceCards();
+            cards.SetList(new List<ReferenceCard>(Enumerable.Range(0, 4).Select(suit => new ReferenceCard(Fields("refId", "cards." + suit, "suit", suit, "value", suit + 1)))));
+            var slots = new ReferenceCardsSlots();
+            slots.SetList(new List<ReferenceCardSlot> { new ReferenceCardSlot(Fields("refId", "slots.0", "id", 0)), new ReferenceCardSlot(Fields("refId", "slots.house", "id", 1, "isHouse", true)) });
+            var counters = new ReferenceRewardCounters();
+            counters.Save(new List<IReference> { Scene.Wire(new ReferenceRewardCounter(Fields("refId", "rewards.counter.daily")), "rewards", Resources("rewards.daily.1", "rewards.daily.2", "rewards.daily.3")) });
+            references = Scene.Place<ReferencesContainerCards>("References", "cards", cards, "slots", slots, "resources", Resources("resources.time.daily"), "rewardsCounters", counters);
+            data = Scene.Place<DataContainer>("Data", "references", references);
+            dailyBonus = Scene.Place<DailyBonusController>("DailyBonus");
+        }
+
+        public static Dictionary<string, object> Fields(params object[] pairs) => Enumerable.Range(0, pairs.Length / 2).ToDictionary(i => (string)pairs[2 * i], i => pairs[2 * i + 1]);
+
+        private static ReferenceResources Resources(params string[] ids)
+        {
+            var resources = new ReferenceResources();
+            resources.Save(ids.Select(id => (IReference)new Reference(Fields("refId", id))).ToList());
+            return resources;
         }
 
         private static TeamScore Score(int team, TextMeshProUGUI text) => Scene.Wire(new TeamScore(), "team", team, "text", text);
@@ -56,9 +78,18 @@ namespace CyreLor.Example
             var game = new Game();
             var hub = new Recorder();
             StaticType.UI.AddSubscriber(hub);
+            var daily = ExtensionsBase.GetData<DataResource>(ReferenceType.Resources, "resources.time.daily");
+            var counter = ExtensionsBase.GetData<DataRewardCounter>(ReferenceType.RewardsCounter, "rewards.counter.daily");
+            daily.Set(ExtensionsBase.CurrentTime() - 36 * 60 * 60);
+            counter.Counter = 1;
+            Console.WriteLine($"Daily time {daily.Value}, counter {counter.Counter} of {counter.Reference.Rewards.Items.Count}");
             Frames(3);
             Console.WriteLine($"Page {game.ui.Page}; to battle shown {game.buttonToBattle.gameObject.activeSelf}, interactable {game.toBattle.interactable}");
             game.toBattle.onClick.Invoke();
+            Frames(3);
+            Console.WriteLine($"Daily check: time {daily.Value}, counter {counter.Counter}, page {game.ui.Page}");
+            foreach (DataCard card in game.data[ReferenceType.Cards].Items)
+                Console.WriteLine($"Card {card.Id}: suit {((ReferenceCard)card.Reference).Suit}, value {((ReferenceCard)card.Reference).CardValue}, color {card.Color}");
             Console.WriteLine($"Clicked to battle: interactable {game.toBattle.interactable}; the hub sent {hub}");
             StaticType.UI.Reaction(Message.Timer, 75, GamePhase.Battle);
             StaticType.UI.Reaction(Message.SetTeamScore, 2, 7);

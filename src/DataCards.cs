@@ -5,7 +5,7 @@ using UnityEngine.Events;
 namespace CyreLor
 {
     /// <summary>
-    /// Unit Data Collection
+    /// Card Data Collection
     /// </summary>
     public class DataCards : DataCollection
     {
@@ -19,10 +19,7 @@ namespace CyreLor
             get => (DataCard)Items.RandomElement();
         }
 
-        /// <summary>
-        /// The collection reports ReferenceType.Units even though it holds cards.
-        /// </summary>
-        protected override ReferenceType ReferenceType { get => ReferenceType.Units; }
+        protected override ReferenceType ReferenceType { get => ReferenceType.Cards; }
 
         protected override Data Create(Dictionary<string, object> dictionary)
         {

@@ -10,7 +10,7 @@ namespace CyreLor
         [SerializeField]
         private ReferenceCards cards;
         [SerializeField]
-        private ReferenceSlots slots;
+        private ReferenceCardsSlots slots;
         /// <summary>
         /// Get Refs
         /// </summary>

@@ -86,6 +86,7 @@ namespace UnityEngine
     public class Coroutine
     {
         internal IEnumerator routine;
+        internal int frame;
     }
 
     public class MonoBehaviour : Component
@@ -96,7 +97,7 @@ namespace UnityEngine
         // Each yielded value waits one frame.
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            var coroutine = new Coroutine { routine = routine };
+            var coroutine = new Coroutine { routine = routine, frame = Scene.frame };
             if (routine.MoveNext()) coroutines.Add(coroutine);
             return coroutine;
         }
@@ -128,9 +129,14 @@ namespace UnityEngine
     public static class Scene
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
+        internal static int frame;
 
+        /// <summary>
+        /// One frame: Start where it has not run, Update, then the coroutines started before this frame.
+        /// </summary>
         public static void Frame(float deltaTime = 0.1f)
         {
+            frame++;
             Time.deltaTime = deltaTime;
             var behaviours = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToArray();
             foreach (var behaviour in behaviours.Where(Runs).Where(b => !b.started).ToArray())
@@ -140,7 +146,7 @@ namespace UnityEngine
             }
             foreach (var behaviour in behaviours.Where(Runs).ToArray()) behaviour.Call("Update");
             foreach (var behaviour in behaviours.Where(Runs))
-                foreach (var coroutine in behaviour.coroutines.ToArray())
+                foreach (var coroutine in behaviour.coroutines.Where(c => c.frame < frame).ToArray())
                     if (behaviour.coroutines.Contains(coroutine) && !coroutine.routine.MoveNext()) behaviour.coroutines.Remove(coroutine);
         }
 
