@@ -27,6 +27,13 @@ namespace CyreLor.Example
         public readonly ReferencesContainerCards references;
         public readonly DataContainer data;
         public readonly DailyBonusController dailyBonus;
+        public readonly Camera camera = Scene.Place<Camera>("Camera");
+        public readonly TopDownCamera rig;
+        public readonly Weapon[] weapons = { Gun("Gun1"), Gun("Gun2") };
+        public readonly PController[] units;
+        public readonly GameManager gameManager;
+        public readonly Text shells = Scene.Place<Text>("Shells");
+        public readonly Ammunition ammunition;
 
         public Game()
         {
@@ -44,6 +51,14 @@ namespace CyreLor.Example
             references = Scene.Place<ReferencesContainerCards>("References", "cards", cards, "slots", slots, "resources", Resources("resources.time.daily"), "rewardsCounters", counters);
             data = Scene.Place<DataContainer>("Data", "references", references);
             dailyBonus = Scene.Place<DailyBonusController>("DailyBonus");
+
+            units = weapons.Select(weapon => Scene.Place<PController>("Unit", "weapons", new[] { weapon })).ToArray();
+            units[1].transform.position = new Vector3(10, 0, 5);
+            gameManager = Scene.Place<GameManager>("GameManager", "current", units[0]);
+            rig = Scene.Place<TopDownCamera>("Rig", "camera", camera, "shopCullingMask", (LayerMask)32);
+            camera.transform.parent = new GameObject("Pivot").transform;
+            camera.transform.parent.parent = rig.transform;
+            ammunition = Scene.Place<Ammunition>("Ammunition", "shells", shells);
         }
 
         public static Dictionary<string, object> Fields(params object[] pairs) => Enumerable.Range(0, pairs.Length / 2).ToDictionary(i => (string)pairs[2 * i], i => pairs[2 * i + 1]);
@@ -54,6 +69,8 @@ namespace CyreLor.Example
             resources.Save(ids.Select(id => (IReference)new Reference(Fields("refId", id))).ToList());
             return resources;
         }
+
+        private static Weapon Gun(string name) => Scene.Place<Weapon>(name, "settings", new Settings { [SettingName.Cage] = new Clamper(0, 30, 30), [SettingName.Ammunition] = new Clamper(0, 90, 90) });
 
         private static TeamScore Score(int team, TextMeshProUGUI text) => Scene.Wire(new TeamScore(), "team", team, "text", text);
     }
@@ -83,18 +100,52 @@ namespace CyreLor.Example
             daily.Set(ExtensionsBase.CurrentTime() - 36 * 60 * 60);
             counter.Counter = 1;
             Console.WriteLine($"Daily time {daily.Value}, counter {counter.Counter} of {counter.Reference.Rewards.Items.Count}");
-            Frames(3);
+
+            Frames(2);
             Console.WriteLine($"Page {game.ui.Page}; to battle shown {game.buttonToBattle.gameObject.activeSelf}, interactable {game.toBattle.interactable}");
-            game.toBattle.onClick.Invoke();
-            Frames(3);
+            Frames(4);
             Console.WriteLine($"Daily check: time {daily.Value}, counter {counter.Counter}, page {game.ui.Page}");
             foreach (DataCard card in game.data[ReferenceType.Cards].Items)
                 Console.WriteLine($"Card {card.Id}: suit {((ReferenceCard)card.Reference).Suit}, value {((ReferenceCard)card.Reference).CardValue}, color {card.Color}");
+
+            StaticType.UI.Reaction(Message.RequestPage, Page.Base);
+            game.toBattle.onClick.Invoke();
             Console.WriteLine($"Clicked to battle: interactable {game.toBattle.interactable}; the hub sent {hub}");
             StaticType.UI.Reaction(Message.Timer, 75, GamePhase.Battle);
             StaticType.UI.Reaction(Message.SetTeamScore, 2, 7);
             Console.WriteLine($"Battle info: {game.timer.text}, team 1 {game.team1.text}, team 2 {game.team2.text}");
             Console.WriteLine($"Cloak sets: {StaticType.SetsContainer.Instance<ISetsContainer>().Sets.Length}");
+
+            game.weapons[0].Fire();
+            Console.WriteLine($"Fired: ammunition {game.shells.text}");
+            StaticType.UI.Reaction(Message.Axis, new Dictionary<int, float> { [0] = 1, [1] = 1 });
+            Frames(60);
+            ShowCamera(game, "Left stick (1, 1)");
+            StaticType.UI.Reaction(Message.Zoom, 0.8f);
+            Frames(120);
+            ShowCamera(game, "Zoom 0.8");
+            StaticType.UI.Reaction(Message.SwitchCamera);
+            ShowCamera(game, "Switch camera");
+            StaticType.UI.Reaction(Message.SwitchCamera);
+            StaticType.UI.Reaction(Message.RequestPage, Page.Shop);
+            Input.touches = new[] { new Touch { position = new Vector2(100, 900), deltaPosition = new Vector2(20, 0) } };
+            Frames(6);
+            Input.touches = new Touch[0];
+            ShowCamera(game, "Shop, touch moved right");
+            StaticType.UI.Reaction(Message.RequestPage, Page.Battle);
+            game.gameManager.Choose(game.units[1]);
+            game.weapons[1].Fire();
+            game.weapons[1].Fire();
+            Frames(60);
+            ShowCamera(game, "Chose the other unit, fired twice");
+            Console.WriteLine($"The hub sent ZoomPercent {string.Join(", ", hub.messages.FindAll(m => m.message == Message.ZoomPercent).Select(m => m.parameters[0]))}");
+        }
+
+        private static void ShowCamera(Game game, string what)
+        {
+            var camera = game.camera;
+            Console.WriteLine($"{what}: rig at {game.rig.transform.position}, yaw {game.rig.transform.eulerAngles.y}, pitch {camera.transform.parent.localEulerAngles.x}, "
+                + (camera.orthographic ? $"orthographic size {camera.orthographicSize:F2}" : $"perspective, camera at {camera.transform.localPosition}") + $"; ammunition {game.shells.text}");
         }
 
         private static void Frames(int count)

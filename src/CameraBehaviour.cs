@@ -303,7 +303,7 @@ namespace CyreLor
             {
 
                 zoomConstraints.current = Mathf.Lerp(zoomConstraints.current, target, Time.deltaTime * 2);
-                Camera.transform.localPosition = new Vector3(0, 0, zoomConstraints.GetPercent(percent));
+                Camera.transform.localPosition = new Vector3(0, 0, zoomConstraints.current);
                 yield return null;
             }
             zoomConstraints.current = target;

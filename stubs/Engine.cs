@@ -134,7 +134,7 @@ namespace UnityEngine
         /// <summary>
         /// One frame: Start where it has not run, Update, then the coroutines started before this frame.
         /// </summary>
-        public static void Frame(float deltaTime = 0.1f)
+        public static void Frame(float deltaTime = 1 / 60f)
         {
             frame++;
             Time.deltaTime = deltaTime;
