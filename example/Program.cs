@@ -34,6 +34,17 @@ namespace CyreLor.Example
         public readonly GameManager gameManager;
         public readonly Text shells = Scene.Place<Text>("Shells");
         public readonly Ammunition ammunition;
+        public readonly Image grenadeImage = Scene.Place<Image>("GrenadeImage");
+        public readonly Image turretImage = Scene.Place<Image>("TurretImage");
+        public readonly Text grenadeCount = Scene.Place<Text>("GrenadeCount");
+        public readonly Text turretCount = Scene.Place<Text>("TurretCount");
+        public readonly InteractiveItemController items;
+        public readonly TextMeshProUGUI[] serverTexts = Texts(3), localTexts = Texts(3);
+        public readonly Button serverButton = Scene.Place<Button>("Server"), localButton = Scene.Place<Button>("Local");
+        public readonly WindowServerData serverData;
+        public readonly GameObject enterTab = new GameObject("EnterTab"), topTab = new GameObject("TopTab");
+        public readonly Button enterButton = Scene.Place<Button>("Enter");
+        public readonly WindowTournament tournament;
 
         public Game()
         {
@@ -48,7 +59,9 @@ namespace CyreLor.Example
             slots.SetList(new List<ReferenceCardSlot> { new ReferenceCardSlot(Fields("refId", "slots.0", "id", 0)), new ReferenceCardSlot(Fields("refId", "slots.house", "id", 1, "isHouse", true)) });
             var counters = new ReferenceRewardCounters();
             counters.Save(new List<IReference> { Scene.Wire(new ReferenceRewardCounter(Fields("refId", "rewards.counter.daily")), "rewards", Resources("rewards.daily.1", "rewards.daily.2", "rewards.daily.3")) });
-            references = Scene.Place<ReferencesContainerCards>("References", "cards", cards, "slots", slots, "resources", Resources("resources.time.daily"), "rewardsCounters", counters);
+            var tops = new ReferenceTops();
+            tops.Save(new List<IReference> { Scene.Wire(new ReferenceTop(Fields("refId", "tops.earnings")), "resourceId", "resources.earnings") });
+            references = Scene.Place<ReferencesContainerCards>("References", "cards", cards, "slots", slots, "resources", Resources("resources.time.daily", "resources.earnings"), "rewardsCounters", counters, "tops", tops);
             data = Scene.Place<DataContainer>("Data", "references", references);
             dailyBonus = Scene.Place<DailyBonusController>("DailyBonus");
 
@@ -59,6 +72,11 @@ namespace CyreLor.Example
             camera.transform.parent = new GameObject("Pivot").transform;
             camera.transform.parent.parent = rig.transform;
             ammunition = Scene.Place<Ammunition>("Ammunition", "shells", shells);
+
+            items = Scene.Place<InteractiveItemController>("Items", "grenadeImage", grenadeImage, "grenadeCount", grenadeCount, "turretImage", turretImage, "turretCount", turretCount);
+            serverData = Scene.Place<WindowServerData>("WindowServerData", "page", Page.ServerData, "serverView", View(serverTexts, serverButton), "localView", View(localTexts, localButton));
+            var mapper = Scene.Wire(new TransformMapper(), "parent", topTab.transform, "enterTab", enterTab, "topTab", topTab, "button", enterButton);
+            tournament = Scene.Place<WindowTournament>("WindowTournament", "page", Page.Tournament, "placers", new List<TransformMapper> { mapper });
         }
 
         public static Dictionary<string, object> Fields(params object[] pairs) => Enumerable.Range(0, pairs.Length / 2).ToDictionary(i => (string)pairs[2 * i], i => pairs[2 * i + 1]);
@@ -69,6 +87,10 @@ namespace CyreLor.Example
             resources.Save(ids.Select(id => (IReference)new Reference(Fields("refId", id))).ToList());
             return resources;
         }
+
+        private static TextMeshProUGUI[] Texts(int count) => Enumerable.Range(0, count).Select(i => Scene.Place<TextMeshProUGUI>("Text")).ToArray();
+
+        private static DataView View(TextMeshProUGUI[] texts, Button button) => Scene.Wire(new DataView(), "dataTexts", texts.ToList(), "button", button);
 
         private static Weapon Gun(string name) => Scene.Place<Weapon>(name, "settings", new Settings { [SettingName.Cage] = new Clamper(0, 30, 30), [SettingName.Ammunition] = new Clamper(0, 90, 90) });
 
@@ -138,6 +160,28 @@ namespace CyreLor.Example
             game.weapons[1].Fire();
             Frames(60);
             ShowCamera(game, "Chose the other unit, fired twice");
+            StaticType.UI.Reaction(Message.GrenadesUse, 3, 5, "Grenade", game.units[1].transform);
+            StaticType.UI.Reaction(Message.TurretUse, 1, 5, "Turret", game.units[1].transform);
+            Frames(60);
+            var timer = UnityEngine.Object.FindObjectsOfType<InteractiveTimer>()[0];
+            Console.WriteLine($"Grenades {game.grenadeCount.text} ({game.grenadeImage.color}), turrets {game.turretCount.text} ({game.turretImage.color}); timer under {timer.transform.parent.name}: {timer.GetComponent<Text>().text}");
+            Frames(300);
+            Console.WriteLine($"Timers left after 5 s: {UnityEngine.Object.FindObjectsOfType<InteractiveTimer>().Length}");
+
+            StaticType.UI.Reaction(Message.RequestPage, Page.ServerData, Game.Fields("level", 12, "coins", 300, "saved", "today"), Game.Fields("level", 9, "coins", 120, "saved", "yesterday"));
+            Console.WriteLine($"Server data shown {game.serverData.gameObject.activeSelf}: server {string.Join(", ", game.serverTexts.Select(t => t.text))}; local {string.Join(", ", game.localTexts.Select(t => t.text))}");
+            game.localButton.onClick.Invoke();
+            Frames(61);
+            Console.WriteLine($"Clicked local: shown {game.serverData.gameObject.activeSelf}; the hub's last message {hub.messages[^1].message}");
+
+            var earnings = ExtensionsBase.GetData<DataResource>(ReferenceType.Resources, "resources.earnings");
+            earnings.Set(250);
+            for (int show = 0; show < 2; show++) StaticType.UI.Reaction(Message.RequestPage, Page.Tournament);
+            Console.WriteLine($"Tournament: enter tab {game.enterTab.activeSelf}, top tab {game.topTab.activeSelf}");
+            game.enterButton.onClick.Invoke();
+            earnings.Set(400);
+            StaticType.UI.Reaction(Message.RequestPage, Page.Tournament);
+            Console.WriteLine($"Entered: top tab {game.topTab.activeSelf}, members {string.Join(", ", UnityEngine.Object.FindObjectsOfType<ItemTop>().Select(item => item.GetComponent<Text>().text))}");
             Console.WriteLine($"The hub sent ZoomPercent {string.Join(", ", hub.messages.FindAll(m => m.message == Message.ZoomPercent).Select(m => m.parameters[0]))}");
         }
 

@@ -14,7 +14,8 @@ namespace CyreLor
         {
             [ReferenceType.Resources] = new DataResources(),
             [ReferenceType.RewardsCounter] = new DataRewardCounters(),
-            [ReferenceType.Cards] = new DataCards()
+            [ReferenceType.Cards] = new DataCards(),
+            [ReferenceType.Tops] = new DataTops()
         };
 
         public override StaticType StaticType => StaticType.DataContainer;

@@ -11,6 +11,8 @@ namespace CyreLor
         private ReferenceResources resources;
         [SerializeField]
         private ReferenceRewardCounters rewardsCounters;
+        [SerializeField]
+        private ReferenceTops tops;
 
         public virtual T GetRefs<T>(ReferenceType type) where T : class
         {
@@ -18,6 +20,7 @@ namespace CyreLor
             {
                 case ReferenceType.Resources: return resources as T;
                 case ReferenceType.RewardsCounter: return rewardsCounters as T;
+                case ReferenceType.Tops: return tops as T;
                 default: return null;
             }
         }

@@ -30,10 +30,11 @@ namespace CyreLor.UI
 
         public void Init()
         {
-            // Init runs on every window show, so the click listener is added again each time and
-            // one click then calls Enter as many times as the window has been shown.
+            // Init runs on every window show; the listener is removed before it is added, so one
+            // click enters once.
             dataTop = ExtensionsBase.GetData<DataTop>(ReferenceType.Tops, RefId);
 
+            button.onClick.RemoveListener(OnClick);
             button.onClick.AddListener(OnClick);
 
             Update();
