@@ -17,7 +17,6 @@ namespace CyreLor.Example
         public readonly UIController ui = Scene.Place<UIController>("UI");
         public readonly EventsQueue queue = Scene.Place<EventsQueue>("EventsQueue");
         public readonly CloakSet[] cloakSets = { new CloakSet(), new CloakSet() };
-        public readonly SetsContainer sets;
         public readonly TextMeshProUGUI timer = Scene.Place<TextMeshProUGUI>("Timer");
         public readonly TextMeshProUGUI team1 = Scene.Place<TextMeshProUGUI>("Team1");
         public readonly TextMeshProUGUI team2 = Scene.Place<TextMeshProUGUI>("Team2");
@@ -26,14 +25,12 @@ namespace CyreLor.Example
         public readonly ButtonToBattle buttonToBattle;
         public readonly ReferencesContainerCards references;
         public readonly DataContainer data;
-        public readonly DailyBonusController dailyBonus;
         public readonly Camera camera = Scene.Place<Camera>("Camera");
         public readonly TopDownCamera rig;
         public readonly Weapon[] weapons = { Gun("Gun1"), Gun("Gun2") };
         public readonly PController[] units;
         public readonly GameManager gameManager;
         public readonly Text shells = Scene.Place<Text>("Shells");
-        public readonly Ammunition ammunition;
         public readonly Image grenadeImage = Scene.Place<Image>("GrenadeImage");
         public readonly Image turretImage = Scene.Place<Image>("TurretImage");
         public readonly Text grenadeCount = Scene.Place<Text>("GrenadeCount");
@@ -44,11 +41,10 @@ namespace CyreLor.Example
         public readonly WindowServerData serverData;
         public readonly GameObject enterTab = new GameObject("EnterTab"), topTab = new GameObject("TopTab");
         public readonly Button enterButton = Scene.Place<Button>("Enter");
-        public readonly WindowTournament tournament;
 
         public Game()
         {
-            sets = Scene.Place<SetsContainer>("Sets", "sets", cloakSets);
+            Scene.Place<SetsContainer>("Sets", "sets", cloakSets);
             battleInfo = Scene.Place<BattleInfo>("BattleInfo", "timer", timer, "teamScores", new[] { Score(1, team1), Score(2, team2) });
             buttonToBattle = Scene.Place<ButtonToBattle>("ButtonToBattle", "button", toBattle);
             toBattle.onClick.AddListener(buttonToBattle.ToBattle);
@@ -63,7 +59,7 @@ namespace CyreLor.Example
             tops.Save(new List<IReference> { Scene.Wire(new ReferenceTop(Fields("refId", "tops.earnings")), "resourceId", "resources.earnings") });
             references = Scene.Place<ReferencesContainerCards>("References", "cards", cards, "slots", slots, "resources", Resources("resources.time.daily", "resources.earnings"), "rewardsCounters", counters, "tops", tops);
             data = Scene.Place<DataContainer>("Data", "references", references);
-            dailyBonus = Scene.Place<DailyBonusController>("DailyBonus");
+            Scene.Place<DailyBonusController>("DailyBonus");
 
             units = weapons.Select(weapon => Scene.Place<PController>("Unit", "weapons", new[] { weapon })).ToArray();
             units[1].transform.position = new Vector3(10, 0, 5);
@@ -71,12 +67,12 @@ namespace CyreLor.Example
             rig = Scene.Place<TopDownCamera>("Rig", "camera", camera, "shopCullingMask", (LayerMask)32);
             camera.transform.parent = new GameObject("Pivot").transform;
             camera.transform.parent.parent = rig.transform;
-            ammunition = Scene.Place<Ammunition>("Ammunition", "shells", shells);
+            Scene.Place<Ammunition>("Ammunition", "shells", shells);
 
             items = Scene.Place<InteractiveItemController>("Items", "grenadeImage", grenadeImage, "grenadeCount", grenadeCount, "turretImage", turretImage, "turretCount", turretCount);
             serverData = Scene.Place<WindowServerData>("WindowServerData", "page", Page.ServerData, "serverView", View(serverTexts, serverButton), "localView", View(localTexts, localButton));
             var mapper = Scene.Wire(new TransformMapper(), "parent", topTab.transform, "enterTab", enterTab, "topTab", topTab, "button", enterButton);
-            tournament = Scene.Place<WindowTournament>("WindowTournament", "page", Page.Tournament, "placers", new List<TransformMapper> { mapper });
+            Scene.Place<WindowTournament>("WindowTournament", "page", Page.Tournament, "placers", new List<TransformMapper> { mapper });
         }
 
         public static Dictionary<string, object> Fields(params object[] pairs) => Enumerable.Range(0, pairs.Length / 2).ToDictionary(i => (string)pairs[2 * i], i => pairs[2 * i + 1]);
