@@ -17,8 +17,6 @@ namespace UnityEngine
         public static void Destroy(Object obj) => Scene.Destroy(obj);
 
         public static T[] FindObjectsOfType<T>() => Scene.objects.SelectMany(o => o.components).OfType<T>().ToArray();
-
-        public override string ToString() => name;
     }
 
     public class Component : Object
