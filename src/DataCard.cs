@@ -53,9 +53,10 @@ namespace CyreLor
         public override void Deserealize(Dictionary<string, object> data)
         {
             base.Deserealize(data);
-            // Only isOpen is restored here, and color is not part of the saved dictionary, so a
-            // card built from a dictionary keeps color false.
+            // isOpen and color are restored from the saved dictionary, as a card built from it has
+            // no reference to derive color from.
             isOpen = data.Extract<bool>(nameof(isOpen));
+            color = data.Extract<bool>(nameof(color));
         }
         /// <summary>
         /// Serialize
@@ -64,9 +65,10 @@ namespace CyreLor
         public override Dictionary<string, object> Serialize()
         {
             var dictionary = base.Serialize();
-            // Serialize writes the same key that Deserealize reads back, so the two must be
+            // Serialize writes the same keys that Deserealize reads back, so the two must be
             // renamed together.
             dictionary[nameof(isOpen)] = isOpen;
+            dictionary[nameof(color)] = color;
             return dictionary;
         }
     }

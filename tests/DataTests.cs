@@ -80,6 +80,7 @@ namespace CyreLor.Tests
             Assert.Contains(cards.Random, cards.Items);
             var open = new DataCard(Game.Fields("id", "7", "isOpen", true));
             Assert.True(new DataCard(open.Serialize()).isOpen);
+            Assert.True(new DataCard(cards.Items[0].Serialize()).Color);
         }
 
         [Fact]
