@@ -53,7 +53,7 @@ namespace CyreLor
         /// </summary>
         public static IStatic Get(StaticType type)
         {
-            if (instances.TryGetValue(type, out var instance) && instance != null) return instance;
+            if (instances.TryGetValue(type, out var instance) && instance is { IsEmpty: false }) return instance;
             instance = Object.FindObjectsOfType<IStatic>().FirstOrDefault(item => item.StaticType == type);
             instance?.SaveInstance();
             return instance;

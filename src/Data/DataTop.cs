@@ -18,13 +18,8 @@ namespace CyreLor
     }
 
     [Serializable]
-    public class ReferenceTops : ReferenceCollection
+    public class ReferenceTops : ReferenceList<ReferenceTop>
     {
-        [SerializeField]
-        private List<ReferenceTop> items;
-
-        public override List<IReference> Items => (items ??= new List<ReferenceTop>()).Convert<ReferenceTop>();
-        public override void Save(List<IReference> list) => items = list.Convert<ReferenceTop>();
         public override IReference CreateItem(Dictionary<string, object> dictionary) => new ReferenceTop(dictionary);
     }
 

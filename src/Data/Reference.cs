@@ -42,14 +42,22 @@ namespace CyreLor
         public abstract IReference CreateItem(Dictionary<string, object> dictionary);
     }
 
+    /// <summary>
+    /// A serialized list of references of one type, as ReferenceCards keeps its cards.
+    /// </summary>
     [Serializable]
-    public class ReferenceResources : ReferenceCollection
+    public abstract class ReferenceList<T> : ReferenceCollection where T : IReference
     {
         [SerializeField]
-        private List<Reference> items;
+        private List<T> items;
 
-        public override List<IReference> Items => (items ??= new List<Reference>()).Convert<Reference>();
-        public override void Save(List<IReference> list) => items = list.Convert<Reference>();
+        public override List<IReference> Items => (items ??= new List<T>()).Convert<T>();
+        public override void Save(List<IReference> list) => items = list.Convert<T>();
+    }
+
+    [Serializable]
+    public class ReferenceResources : ReferenceList<Reference>
+    {
         public override IReference CreateItem(Dictionary<string, object> dictionary) => new Reference(dictionary);
     }
 
@@ -67,13 +75,8 @@ namespace CyreLor
     }
 
     [Serializable]
-    public class ReferenceRewardCounters : ReferenceCollection
+    public class ReferenceRewardCounters : ReferenceList<ReferenceRewardCounter>
     {
-        [SerializeField]
-        private List<ReferenceRewardCounter> items;
-
-        public override List<IReference> Items => (items ??= new List<ReferenceRewardCounter>()).Convert<ReferenceRewardCounter>();
-        public override void Save(List<IReference> list) => items = list.Convert<ReferenceRewardCounter>();
         public override IReference CreateItem(Dictionary<string, object> dictionary) => new ReferenceRewardCounter(dictionary);
     }
 }
