@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace CyreLor
@@ -44,8 +45,7 @@ namespace CyreLor
         {
             // Cycles Perspective -> Ortographic90 -> Ortographic45 -> Perspective on each
             // SwitchCamera message.
-            CameraMode mode = (CameraMode)((int)this.mode == 0 ? 1 : this.mode == CameraMode.Ortographic90 ? 2 : 0);
-            ChangeMode(mode);
+            ChangeMode(mode == CameraMode.Perspective ? CameraMode.Ortographic90 : mode == CameraMode.Ortographic90 ? CameraMode.Ortographic45 : CameraMode.Perspective);
         }
 
         void ChangeMode(CameraMode mode)
@@ -84,8 +84,7 @@ namespace CyreLor
 
         protected override Ray GetRay()
         {
-            Vector3 position = Input.mousePosition;
-            return Camera.ScreenPointToRay(position);
+            return Camera.ScreenPointToRay(Input.mousePosition);
         }
 
         bool inShop;
@@ -174,8 +173,8 @@ namespace CyreLor
                 case Message.Axis:
                     // TryGetValue writes 0 when a key is missing, so an absent axis reads as
                     // released.
-                    parameters.Get<System.Collections.Generic.Dictionary<int, float>>().TryGetValue(0, out axisX);
-					parameters.Get<System.Collections.Generic.Dictionary<int, float>>().TryGetValue(1, out axisY);
+                    parameters.Get<Dictionary<int, float>>().TryGetValue(0, out axisX);
+					parameters.Get<Dictionary<int, float>>().TryGetValue(1, out axisY);
 					// In Battle a released left stick keeps the last direction. On other pages
 					// zero input recenters the view.
 					if (axisX != 0 || axisY != 0 || page != Page.Battle)
@@ -183,8 +182,8 @@ namespace CyreLor
 						axisLeft.x = axisX;
 						axisLeft.y = axisY;
 					}
-                    parameters.Get<System.Collections.Generic.Dictionary<int, float>>().TryGetValue(2, out axisRight.x);
-                    parameters.Get<System.Collections.Generic.Dictionary<int, float>>().TryGetValue(3, out axisRight.y);
+                    parameters.Get<Dictionary<int, float>>().TryGetValue(2, out axisRight.x);
+                    parameters.Get<Dictionary<int, float>>().TryGetValue(3, out axisRight.y);
                     break;
                 case Message.SetPage:
                 {
