@@ -46,7 +46,7 @@ namespace CyreLor
             dataDaily = ExtensionsBase.GetData<DataRewardCounter>(ReferenceType.RewardsCounter, dataCounterId);
             dataTimeDaily = ExtensionsBase.GetData<DataResource>(ReferenceType.Resources, dataTimeId);
 
-            bool error = false;
+            bool rewardDue = false;
             var dt = ExtensionsBase.CurrentTime() - dataTimeDaily.Value;
             // Once the counter reaches the number of rewards the streak is finished and nothing
             // else happens.
@@ -58,18 +58,18 @@ namespace CyreLor
             if (dt >= 60 * 60 * 24 && dt <= 60 * 60 * 24 * 2)
             {
                 dataTimeDaily.Set(ExtensionsBase.CurrentTime());
-                error = true;
+                rewardDue = true;
             }
             else if (dt > 60 * 60 * 24 * 2)
             {
                 dataTimeDaily.Set(ExtensionsBase.CurrentTime());
                 dataDaily.Counter = 0;
-                error = true;
+                rewardDue = true;
             }
 
 
             // Less than a day since the last claim sets no flag, so the reward page does not open.
-            if (error) OnChangeDaily();
+            if (rewardDue) OnChangeDaily();
         }
 
         private void OnChangeDaily()
