@@ -43,7 +43,7 @@ namespace CyreLor
         {
             // Colour is derived once from the reference suit, so suit 1 gives true and suit 2
             // gives false; a later change of suit does not update it.
-            color = ((ReferenceCard)Reference).Suit < 2 ? true : false;
+            color = ((ReferenceCard)Reference).Suit < 2;
         }
         public DataCard(Dictionary<string, object> data) : base(data) { }
         /// <summary>
