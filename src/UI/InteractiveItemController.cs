@@ -49,8 +49,8 @@ namespace CyreLor.UI
 
         public virtual void Reaction(Message message, params object[] parameters)
         {
-            // Get is called with index 0 for int, string and Transform, so these presumably pick
-            // the first parameter of each type rather than by position; time is the second int.
+            // Get picks the index-th parameter of each type, not the one at that position, so
+            // time is the second int.
             int count = parameters.Get<int>(0);
             int time = parameters.Get<int>(1);
             string text = parameters.Get<string>(0);
@@ -127,7 +127,7 @@ namespace CyreLor.UI
 		{
             ExtensionsBase.AddSubscriber(StaticType.UI, this);
             // Added directly, bypassing the duplicate check in AddSubscriber.
-            Subscribers.Add((ISubscriber)ExtensionsBase.Instance(StaticType.UI));
+            Subscribers.Add(ExtensionsBase.Instance(StaticType.UI));
         }
 
         private void OnDestroy()
