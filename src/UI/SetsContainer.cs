@@ -16,10 +16,10 @@ namespace CyreLor.UI
 		public string Description { get => "[SetsContainer] "; set => value = null; }
 		public List<ISubscriber> Subscribers => subscribers;
 
-		public void AddSubscriber(ISubscriber subscribers)
+		public void AddSubscriber(ISubscriber subscriber)
 		{
-			if (this.subscribers.Contains(subscribers)) return;
-			this.subscribers.Add(subscribers);
+			if (subscribers.Contains(subscriber)) return;
+			subscribers.Add(subscriber);
 		}
 
 		public void RemoveSubscriber(ISubscriber observer)
