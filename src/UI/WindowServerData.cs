@@ -87,11 +87,8 @@ namespace CyreLor.UI
 
             // Parameter 0 is the server data and parameter 1 the local data; swapping them swaps
             // what each view shows.
-            var serv = parameters.Get<Dictionary<string, object>>(0);
-            var loc = parameters.Get<Dictionary<string, object>>(1);
-
-            serverView.Set(serv);
-            localView.Set(loc);
+            serverView.Set(parameters.Get<Dictionary<string, object>>(0));
+            localView.Set(parameters.Get<Dictionary<string, object>>(1));
         }
 
         protected override void AfterHide(params object[] parameters)
